@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MessagePack;
 using MongoDB.Bson.Serialization.Attributes;
-using Cyritor.Shared.Enums.Ifc;
 
 namespace Cyritor.Shared.Ifc
 {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Numerics;
 using Cyritor.Shared.Classes;
 using Cyritor.Shared.Interfaces.Dto;
-using Cyritor.Shared.NamingSchemeTranslation;
-using QueryFilterDto;
 using System.Linq;
 
 namespace Cyritor.Shared.PersistDto

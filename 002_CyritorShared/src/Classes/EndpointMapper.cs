@@ -4,7 +4,6 @@ using Cyritor.Shared;
 using Cyritor.Shared.DocumentVersion;
 using Cyritor.Shared.EditProperties;
 using Cyritor.Shared.Issues;
-using Cyritor.Shared.LookupData;
 using Cyritor.Shared.PropertyList;
 using Cyritor.Shared.SmartView;
 

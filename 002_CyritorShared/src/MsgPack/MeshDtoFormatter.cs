@@ -53,7 +53,7 @@ namespace Cyritor.Shared.MsgPack
         {
             if (reader.TryReadNil())
             {
-                return null;
+                return default;
             }
 
             reader.ReadExtensionFormatHeader();

@@ -1,0 +1,8 @@
+namespace Cyritor.Shared.Email
+{
+    public enum EmailIntervalType
+    {
+        Daily,
+        Weekly,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.Email
+{
+    public enum LangType
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cyritor.Shared.Enums
+{
+    public enum DataScope
+    {
+        None,
+        User,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.Enums
+{
+    public enum DocumentImportStatus
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.Enums.Sync
+{
+    public enum OperationType
+    {
+    }
+}

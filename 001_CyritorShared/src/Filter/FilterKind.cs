@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.Filter
+{
+    public enum FilterKind
+    {
+    }
+}

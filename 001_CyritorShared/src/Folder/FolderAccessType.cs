@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.Folder
+{
+    public enum FolderAccessType
+    {
+    }
+}

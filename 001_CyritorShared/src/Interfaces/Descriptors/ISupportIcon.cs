@@ -1,0 +1,9 @@
+namespace Cyritor.Shared.Interfaces.Descriptors
+{
+    /// <summary>
+    /// Marks a descriptor that carries an icon.
+    /// </summary>
+    public interface ISupportIcon
+    {
+    }
+}

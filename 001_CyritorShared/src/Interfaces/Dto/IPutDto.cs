@@ -1,0 +1,9 @@
+namespace Cyritor.Shared.Interfaces.Dto
+{
+    /// <summary>
+    /// Marks a DTO that is sent with PUT.
+    /// </summary>
+    public interface IPutDto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.IssueLogEntryDtos
+{
+    public enum IssueLogEntryType
+    {
+    }
+}

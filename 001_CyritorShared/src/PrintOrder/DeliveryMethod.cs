@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.PrintOrder
+{
+    public enum DeliveryMethod
+    {
+    }
+}

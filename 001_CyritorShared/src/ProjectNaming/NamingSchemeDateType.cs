@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.ProjectNaming
+{
+    public enum NamingSchemeDateType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyritor.Shared
+{
+    public enum PropertyAssignmentStatus
+    {
+    }
+}

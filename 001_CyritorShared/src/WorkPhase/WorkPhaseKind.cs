@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.WorkPhase
+{
+    public enum WorkPhaseKind
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyritor.Shared.Descriptors
+{
+    public enum LabelType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cyritor.Shared.Interfaces.Wrapper
+{
+    public interface IDebuggerWrapper
+    {
+        bool IsAttached { get; }
+    }
+}

@@ -340,7 +340,7 @@ namespace Cyritor.Shared.Services
 
                 // The API result is preferred only when it finished first; a stored result is
                 // returned with the pending API task otherwise.
-                if (await Task.WhenAny(getApiTask, getStorageTask) != getApiTask && getApiTask.IsCompleted)
+                if (await Task.WhenAny(getApiTask, getStorageTask) == getApiTask && getApiTask.IsCompleted)
                 {
                     var dto = await getApiTask;
                     return (dto, null);

@@ -3,10 +3,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Cyritor.Shared.Classes;
 using Cyritor.Shared.Issues;
 using Cyritor.Shared.PersistDto;
 using Cyritor.Shared.Services;
+using Cyritor.Shared.Sync;
 using Cyritor.Shared.Wrapper;
 using CyritorExample;
 
@@ -25,10 +30,25 @@ Console.WriteLine($"user: {user.FirstName} {user.LastName}, projects: {string.Jo
 var projectId = user.ProjectIds[0];
 await api.LoginProjectAsync(projectId);
 Console.WriteLine($"project opened: {projectId}");
+var firstSummary = new TaskCompletionSource<ProjectSyncLogSummaryDto>();
+await api.WatchProjectAsync(projectId);
+api.SubscribeProjectChangedSummaryHandler(summary =>
+{
+    firstSummary.TrySetResult(summary);
+    return Task.CompletedTask;
+});
+
+var resourceId = await api.UploadResourceAsync(projectId, new ByteArrayContent(Encoding.UTF8.GetBytes("Prüfbericht EG")), new CancellationTokenSource());
+using (var resource = new StreamReader(await api.GetResourceStreamAsync(resourceId)))
+{
+    Console.WriteLine($"resource {resourceId}: {await resource.ReadToEndAsync()}");
+}
 
 var posted = await api.PostAsync<PersistIssueDto, IssueDto>(
     new PersistIssueDto { ProjectId = Set(projectId), Title = Set("Riss in der Wand"), Status = Set("offen") }, default);
 Console.WriteLine($"posted issue {posted.Id}: {posted.Title} ({posted.IssueStatus})");
+var change = await firstSummary.Task.WaitAsync(TimeSpan.FromSeconds(10));
+Console.WriteLine($"summary of {change.ProjectId}: added {string.Join(", ", change.DataSummaryEntries.SelectMany(e => e.AddedIds))}");
 
 var read = await api.GetAsync<IssueDto>("issue", posted.Id, projectId);
 Console.WriteLine($"read back: {read.Title}, created {read.CreationDate:u}");

@@ -1,11 +1,14 @@
 // Stand-in Cyritor server: a small in-memory replacement of the Cyritor API for the example and
 // the tests, not the real service. It answers JSON under /api and serves only what Cyritor.Shared
 // calls. Sign-in is a plain stand-in: tokens are random strings with an expiry, no real security.
+using System.Globalization;
 using System.Reflection;
 using client_dtos.Dtos;
 using Cyritor.Shared;
 using Cyritor.Shared.Auth;
 using Cyritor.Shared.Classes;
+using Cyritor.Shared.Sync;
+using Microsoft.AspNetCore.SignalR;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -32,8 +35,15 @@ namespace CyritorServer
         {
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            builder.Services.AddSignalR();
             var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
             var app = builder.Build();
+
+            var hub = app.Services.GetRequiredService<IHubContext<SyncHub>>();
+            store.ProjectChanged += summary => hub.Clients.Group(SyncHub.ProjectGroup(summary.ProjectId)).SendAsync("OnProjectChangedSummaryAsync", summary);
+            store.MembershipChanged += (userId, projectId, added)
+                => hub.Clients.Group(SyncHub.ConnectionsGroup(userId)).SendAsync(added ? "OnUserAddedToProjectAsync" : "OnUserRemovedFromProjectAsync", userId, projectId);
+            store.UserChanged += userId => hub.Clients.Group(SyncHub.UserGroup(userId)).SendAsync("OnUserChangedAsync", new UserChangedDto { UserId = userId });
 
             app.Use(async (context, next) =>
             {
@@ -53,6 +63,7 @@ namespace CyritorServer
                 await next();
             });
 
+            app.MapHub<SyncHub>("/api/syncHub");
             var api = app.MapGroup("/api");
             api.MapPost("/auth-user", async (HttpRequest request) =>
             {
@@ -81,6 +92,43 @@ namespace CyritorServer
             api.MapDelete("/auth-project/leave", (HttpContext context) => Revoke(store, context));
             api.MapGet("/version", () => Results.Text(typeof(StandInServer).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion));
 
+            api.MapPost("/upload/{projectId}/{uploadHandle}", async (HttpRequest request) => Results.Text(await AddFileAsync(store, request)));
+            api.MapPost("/report/{projectId}", async (HttpRequest request) => Results.Text(await AddFileAsync(store, request)));
+            api.MapPost("/resource/{projectId}", async (HttpRequest request) => Results.Text(await AddFileAsync(store, request)));
+            api.MapGet("/resource/{id}", (string id) => store.GetFile(id) is { } file
+                ? Results.File(file.bytes, "application/octet-stream", file.name)
+                : Error(StatusCodes.Status404NotFound, $"Die Datei {id} wurde nicht gefunden."));
+            api.MapPost("/document/{projectId}", async (HttpContext context, string projectId) =>
+            {
+                var (name, bytes) = (await FilesAsync(context.Request))[0];
+                return Json(Documents.Upload(store, SessionOf(context), projectId, null, name, bytes).document);
+            });
+            api.MapPost("/document", async (HttpContext context, string folderId) => Json((await FilesAsync(context.Request))
+                .Select(file => Documents.Upload(store, SessionOf(context), SessionOf(context).ProjectId, folderId, file.name, file.bytes).version).ToList()));
+            api.MapPost("/document/check/{projectId}", async (HttpRequest request, string projectId, string folderId)
+                => Json(Documents.Precheck(store, projectId, folderId, await BodyAsync<string[]>(request))));
+            api.MapPatch("/documentVersion/import/{versionId}", (HttpContext context, string versionId) => store.Update("documentVersion",
+                    JObject.FromObject(new { Id = versionId, ModelId = Guid.NewGuid().ToString("N"), ImportStartDate = DateTime.UtcNow, ImportFinishDate = DateTime.UtcNow }), SessionOf(context)) is { } version
+                ? Json(version)
+                : Error(StatusCodes.Status404NotFound, $"Die Dokumentversion {versionId} wurde nicht gefunden."));
+            api.MapMethods("/documentVersion/download", new[] { "GET", "POST" }, async (HttpRequest request) => Documents.Zip(store, await BodyAsync<string[]>(request)) is { } zip
+                ? Results.File(zip, "application/zip", "documents.zip")
+                : Error(StatusCodes.Status404NotFound, "Eine Dokumentversion wurde nicht gefunden."));
+            api.MapPost("/documentVersion/sharelink", async (HttpRequest request) =>
+            {
+                var ids = (await BodyAsync<ShareDocumentsRequest>(request)).DocumentVersionIds;
+                return store.Get("documentVersion", ids).Count == ids.Count ? Json(true) : Error(StatusCodes.Status404NotFound, "Eine Dokumentversion wurde nicht gefunden.");
+            });
+            api.MapPost("/defaultRoleDefinitions", (HttpContext context) => Json(new[] { ("Administrator", true), ("Mitglied", false) }.Select(role =>
+            {
+                var id = Guid.NewGuid().ToString("N");
+                return store.Create("roleDefinition", JObject.FromObject(new { Id = id, RoleId = id, RoleName = role.Item1, IsAdmin = role.Item2 }), SessionOf(context));
+            }).ToList()));
+            api.MapPost("/export/{format}/{projectId}", async (HttpRequest request, string format, string projectId)
+                => Results.Text(Documents.Export(store, format, projectId, await BodyAsync<ExportFilterDto>(request))));
+            api.MapGet("/activities/export/{projectId}/{utcOffsetHours}", (string projectId, string utcOffsetHours)
+                => Results.Text(Documents.ExportActivities(store, projectId, double.Parse(utcOffsetHours.Replace(',', '.'), CultureInfo.InvariantCulture))));
+
             api.MapGet("/{collection}/project/{projectId}", (string collection, string projectId) => Json(store.Query(collection, $"projectId eq '{projectId}'")));
             api.MapGet("/{collection}", (HttpRequest request, string collection) =>
             {
@@ -105,17 +153,17 @@ namespace CyritorServer
                 return items.Count == 1 ? Json(items[0]) : Error(StatusCodes.Status404NotFound, $"{collection} {ids} wurde nicht gefunden.");
             });
             api.MapPost("/{collection}", async (HttpContext context, string collection)
-                => ForEach(await BodyAsync<JToken>(context.Request), item => store.Create(collection, item, SessionOf(context).UserId)));
-            api.MapMethods("/{collection}", new[] { "PUT", "PATCH" }, async (HttpRequest request, string collection)
-                => ForEach(await BodyAsync<JToken>(request), item => store.Update(collection, item)));
-            api.MapPut("/{collection}/{part}", async (HttpRequest request, string collection)
-                => ForEach(await BodyAsync<JToken>(request), item => store.Update(collection, item)));
-            api.MapDelete("/{collection}", async (HttpRequest request, string collection)
-                => Json((await BodyAsync<string[]>(request)).Select(id => store.Delete(collection, id)).ToList().All(deleted => deleted)));
+                => ForEach(await BodyAsync<JToken>(context.Request), item => store.Create(collection, item, SessionOf(context))));
+            api.MapMethods("/{collection}", new[] { "PUT", "PATCH" }, async (HttpContext context, string collection)
+                => ForEach(await BodyAsync<JToken>(context.Request), item => store.Update(collection, item, SessionOf(context))));
+            api.MapPut("/{collection}/{part}", async (HttpContext context, string collection)
+                => ForEach(await BodyAsync<JToken>(context.Request), item => store.Update(collection, item, SessionOf(context))));
+            api.MapDelete("/{collection}", async (HttpContext context, string collection)
+                => Json((await BodyAsync<string[]>(context.Request)).Select(id => store.Delete(collection, id, SessionOf(context))).ToList().All(deleted => deleted != null)));
             // BaseApiService reads this answer's body as an HttpResponseMessage: its status tells
             // whether the item was deleted.
-            api.MapDelete("/{collection}/{id}", (string collection, string id)
-                => Json(new { StatusCode = store.Delete(collection, id) ? StatusCodes.Status200OK : StatusCodes.Status404NotFound }));
+            api.MapDelete("/{collection}/{id}", (HttpContext context, string collection, string id)
+                => Json(new { StatusCode = store.Delete(collection, id, SessionOf(context)) != null ? StatusCodes.Status200OK : StatusCodes.Status404NotFound }));
 
             return app;
         }
@@ -125,7 +173,7 @@ namespace CyritorServer
         private static string Bearer(HttpContext context)
         {
             var header = context.Request.Headers.Authorization.ToString();
-            return header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header.Substring(7) : null;
+            return header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header.Substring(7) : context.Request.Query["access_token"].FirstOrDefault();
         }
 
         private static IResult Revoke(Store store, HttpContext context)
@@ -138,6 +186,36 @@ namespace CyritorServer
         {
             using var reader = new StreamReader(request.Body);
             return JsonConvert.DeserializeObject<T>(await reader.ReadToEndAsync());
+        }
+
+        /// <summary>
+        /// The files of a multipart form, or the whole body as one file.
+        /// </summary>
+        private static async Task<IReadOnlyList<(string name, byte[] bytes)>> FilesAsync(HttpRequest request)
+        {
+            var files = new List<(string name, byte[] bytes)>();
+            if (!request.HasFormContentType)
+            {
+                using var body = new MemoryStream();
+                await request.Body.CopyToAsync(body);
+                files.Add(("upload", body.ToArray()));
+                return files;
+            }
+
+            foreach (var file in (await request.ReadFormAsync()).Files)
+            {
+                using var content = new MemoryStream();
+                await file.CopyToAsync(content);
+                files.Add((file.FileName, content.ToArray()));
+            }
+
+            return files;
+        }
+
+        private static async Task<string> AddFileAsync(Store store, HttpRequest request)
+        {
+            var (name, bytes) = (await FilesAsync(request))[0];
+            return store.AddFile(name, bytes);
         }
 
         /// <summary>

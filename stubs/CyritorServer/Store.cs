@@ -7,6 +7,7 @@ using Cyritor.Shared;
 using Cyritor.Shared.Auth;
 using Cyritor.Shared.Classes;
 using Cyritor.Shared.Descriptors;
+using Cyritor.Shared.Sync;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -44,6 +45,13 @@ namespace CyritorServer
         public bool Remember { get; set; }
     }
 
+    public enum ChangeKind
+    {
+        Added,
+        Updated,
+        Deleted,
+    }
+
     public class Store
     {
         private static readonly TimeSpan s_tokenLifetime = TimeSpan.FromHours(12);
@@ -65,6 +73,20 @@ namespace CyritorServer
         private readonly Dictionary<string, Session> m_sessions = new Dictionary<string, Session>();
 
         private readonly Dictionary<string, Dictionary<string, JObject>> m_data = new(StringComparer.OrdinalIgnoreCase);
+
+        private readonly Dictionary<string, (string name, byte[] bytes)> m_files = new Dictionary<string, (string name, byte[] bytes)>();
+
+        /// <summary>
+        /// Raised after each change to a project's data.
+        /// </summary>
+        public event Action<ProjectSyncLogSummaryDto> ProjectChanged;
+
+        /// <summary>
+        /// Raised with the user, the project and whether the user was added (or removed).
+        /// </summary>
+        public event Action<string, string, bool> MembershipChanged;
+
+        public event Action<string> UserChanged;
 
         public List<SeedUser> Users { get; set; } = new List<SeedUser>();
 
@@ -142,8 +164,10 @@ namespace CyritorServer
                 }
 
                 user.Password = change.NewPassword;
-                return true;
             }
+
+            UserChanged?.Invoke(userId);
+            return true;
         }
 
         public static ValidationResult ValidatePassword(string password)
@@ -232,55 +256,98 @@ namespace CyritorServer
         /// <summary>
         /// Creates an item from a persist DTO; one whose Id is already there is updated instead.
         /// </summary>
-        public JObject Create(string collection, JObject persist, string userId)
+        public JObject Create(string collection, JObject persist, Session session)
         {
+            JObject item;
+            string[] members;
+            bool added;
             lock (m_lock)
             {
                 var items = Collection(collection);
                 var id = (string)persist["Id"];
-                if (string.IsNullOrEmpty(id) || !items.TryGetValue(id, out var item))
+                added = string.IsNullOrEmpty(id) || !items.ContainsKey(id);
+                if (added)
                 {
-                    item = new JObject { ["Id"] = string.IsNullOrEmpty(id) ? Guid.NewGuid().ToString("N") : id, ["CreationDate"] = DateTime.UtcNow };
-                    items[(string)item["Id"]] = item;
+                    id = string.IsNullOrEmpty(id) ? NewId() : id;
+                    items[id] = new JObject { ["Id"] = id, ["CreationDate"] = DateTime.UtcNow };
                 }
 
+                item = items[id];
+                members = Members(item);
                 Apply(collection, item, persist);
-                if (collection.Equals("project", StringComparison.OrdinalIgnoreCase) && !IsMember(item, userId))
+                if (added && IsProject(collection) && !Members(item).Contains(session.UserId))
                 {
-                    item["CollaboratorRoles"] = new JArray((item["CollaboratorRoles"] as JArray ?? new JArray()).Append(new JObject { ["CollaboratorId"] = userId }));
+                    item["CollaboratorRoles"] = new JArray((item["CollaboratorRoles"] as JArray ?? new JArray()).Append(new JObject { ["CollaboratorId"] = session.UserId }));
                 }
                 else if (collection.Equals("processnew", StringComparison.OrdinalIgnoreCase))
                 {
-                    Collection("propertyassignment").TryAdd((string)item["Id"], new JObject { ["Id"] = item["Id"], ["PropertyAssignments"] = new JArray() });
-                    Collection("propertydefinition").TryAdd((string)item["Id"], new JObject { ["Id"] = item["Id"], ["PropertyDefinitions"] = new JArray() });
+                    Collection("propertyassignment").TryAdd(id, new JObject { ["Id"] = id, ["PropertyAssignments"] = new JArray() });
+                    Collection("propertydefinition").TryAdd(id, new JObject { ["Id"] = id, ["PropertyDefinitions"] = new JArray() });
                 }
 
-                return (JObject)item.DeepClone();
+                item = (JObject)item.DeepClone();
             }
+
+            Changed(session, collection, item, added ? ChangeKind.Added : ChangeKind.Updated, members);
+            return item;
         }
 
         /// <summary>
         /// Applies a persist DTO to the stored item with its Id; null when there is none.
         /// </summary>
-        public JObject Update(string collection, JObject persist)
+        public JObject Update(string collection, JObject persist, Session session)
         {
+            JObject item;
+            string[] members;
             lock (m_lock)
             {
-                if (!Collection(collection).TryGetValue((string)persist["Id"] ?? string.Empty, out var item))
+                if (!Collection(collection).TryGetValue((string)persist["Id"] ?? string.Empty, out item))
                 {
                     return null;
                 }
 
+                members = Members(item);
                 Apply(collection, item, persist);
-                return (JObject)item.DeepClone();
+                item = (JObject)item.DeepClone();
             }
+
+            Changed(session, collection, item, ChangeKind.Updated, members);
+            return item;
         }
 
-        public bool Delete(string collection, string id)
+        /// <summary>
+        /// The removed item, or null when there was none.
+        /// </summary>
+        public JObject Delete(string collection, string id, Session session)
+        {
+            JObject item;
+            lock (m_lock)
+            {
+                if (!Collection(collection).Remove(id, out item))
+                {
+                    return null;
+                }
+            }
+
+            Changed(session, collection, item, ChangeKind.Deleted, Members(item));
+            return item;
+        }
+
+        public string AddFile(string name, byte[] bytes)
         {
             lock (m_lock)
             {
-                return Collection(collection).Remove(id);
+                var id = NewId();
+                m_files[id] = (name, bytes);
+                return id;
+            }
+        }
+
+        public (string name, byte[] bytes)? GetFile(string id)
+        {
+            lock (m_lock)
+            {
+                return m_files.TryGetValue(id ?? string.Empty, out var file) ? file : null;
             }
         }
 
@@ -301,8 +368,71 @@ namespace CyritorServer
             item["TimeStamp"] = DateTime.UtcNow;
         }
 
-        private static bool IsMember(JObject project, string userId)
-            => project["CollaboratorRoles"] is JArray roles && roles.Any(r => (string)r["CollaboratorId"] == userId);
+        private static bool IsMember(JObject project, string userId) => Members(project).Contains(userId);
+
+        private static string[] Members(JObject project)
+            => (project["CollaboratorRoles"] as JArray ?? new JArray()).Select(r => (string)r["CollaboratorId"]).ToArray();
+
+        private static bool IsProject(string collection) => collection.Equals("project", StringComparison.OrdinalIgnoreCase);
+
+        private static string NewId() => Guid.NewGuid().ToString("N");
+
+        /// <summary>
+        /// Records an activity and reports the change to the project it belongs to: the item's
+        /// project, the project itself, or the project opened by the token. A change to a
+        /// project's members is reported to each user who joined or left.
+        /// </summary>
+        private void Changed(Session session, string collection, JObject item, ChangeKind kind, string[] membersBefore)
+        {
+            var id = (string)item["Id"];
+            var projectId = (string)item["ProjectId"] ?? (IsProject(collection) ? id : session.ProjectId);
+            if (projectId == null || collection.Equals("activities", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+
+            lock (m_lock)
+            {
+                var activityId = NewId();
+                Collection("activities")[activityId] = JObject.FromObject(new
+                {
+                    Id = activityId,
+                    ActorId = session.UserId,
+                    Args = new[] { kind.ToString(), collection, id },
+                    CreationDate = DateTime.UtcNow,
+                    ProjectId = projectId,
+                });
+            }
+
+            var entry = new ProjectSyncLogSummaryEntryDto();
+            (kind == ChangeKind.Added ? entry.AddedIds : kind == ChangeKind.Updated ? entry.UpdatedIds : entry.DeletedIds).Add(id);
+            ProjectChanged?.Invoke(new ProjectSyncLogSummaryDto
+            {
+                ProjectId = projectId,
+                DataSummaryEntries = new List<ProjectSyncLogSummaryEntryDto> { entry },
+                LastEventDateTime = DateTime.UtcNow,
+                WasProjectUpdated = IsProject(collection) && kind == ChangeKind.Updated,
+                IsProjectDeleted = IsProject(collection) && kind == ChangeKind.Deleted,
+            });
+
+            if (!IsProject(collection))
+            {
+                return;
+            }
+
+            var membersAfter = kind == ChangeKind.Deleted ? Array.Empty<string>() : Members(item);
+            foreach (var userId in membersAfter.Except(membersBefore))
+            {
+                MembershipChanged?.Invoke(userId, projectId, true);
+                UserChanged?.Invoke(userId);
+            }
+
+            foreach (var userId in membersBefore.Except(membersAfter))
+            {
+                MembershipChanged?.Invoke(userId, projectId, false);
+                UserChanged?.Invoke(userId);
+            }
+        }
 
         /// <summary>
         /// Reads one clause of a filter: "field eq 'x'", "field eq Type'x'" or "field in ('x','y')".

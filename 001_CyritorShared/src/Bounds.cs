@@ -54,7 +54,7 @@ namespace Cyritor.Shared {
     }
 
     /// <summary>
-    /// Faces are tried in the order +X, -X, +Y, -Y, +Z, -Z. The first face lying ahead of point
+    /// Faces are tried in the order +X, -X, +Y, -Y, +Z, -Z. The nearest face lying ahead of point
     /// along direction wins. Logs and returns Vector3.Zero when none does.
     /// </summary>
     public Vector3 CalculateLineIntersection(Vector3 point, Vector3 direction) {
@@ -67,13 +67,17 @@ namespace Cyritor.Shared {
         new Vector3(0, 0, -Size.Z*0.5f)
       };
 
+      float? nearest = null;
       foreach (var intersection in intersections) {
         var planePoint = Center + intersection;
         var planeNormal = intersection;
         var plane = PlaneIntersection(planePoint, planeNormal, point, direction);
-        if (plane != null && plane > 0)
-          return point + direction * plane.Value;
+        if (plane != null && plane > 0 && (nearest == null || plane < nearest))
+          nearest = plane;
       }
+
+      if (nearest != null)
+        return point + direction * nearest.Value;
 
       Log.Information("Cuboid-Line Intersection failed");
       return Vector3.Zero;

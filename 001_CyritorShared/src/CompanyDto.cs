@@ -5,6 +5,7 @@ using Cyritor.Shared.Interfaces;
 
 namespace Cyritor.Shared
 {
+    [MessagePackObject]
     public class CompanyDto : ICacheable
     {
         [Key(0)]

@@ -1,5 +1,6 @@
 using System.Numerics;
 using Cyritor.Shared;
+using Cyritor.Shared.NovaAva;
 using Xunit;
 
 namespace Cyritor.Shared.Tests
@@ -26,6 +27,7 @@ namespace Cyritor.Shared.Tests
             Assert.Equal(new Vector3(1, 0, 0), cube.CalculateLineIntersection(Vector3.Zero, Vector3.UnitX));
             Assert.Equal(new Vector3(-1, 0, 0), cube.CalculateLineIntersection(Vector3.Zero, -Vector3.UnitX));
             Assert.Equal(new Vector3(0, 0, -1), cube.CalculateLineIntersection(new Vector3(0, 0, 0.5f), -Vector3.UnitZ));
+            Assert.Equal(new Vector3(0.1f, 1, 0), cube.CalculateLineIntersection(Vector3.Zero, new Vector3(0.1f, 1, 0)));
             Assert.Equal(Vector3.Zero, cube.CalculateLineIntersection(Vector3.One, Vector3.Zero));
         }
 
@@ -67,6 +69,17 @@ namespace Cyritor.Shared.Tests
             Assert.True(new DocumentUploadPrecheckResultDto().AllSuccess);
             Assert.True(new DocumentUploadPrecheckResultDto { PrecheckResults = new[] { ok, ok } }.AllSuccess);
             Assert.False(new DocumentUploadPrecheckResultDto { PrecheckResults = new[] { ok, failed } }.AllSuccess);
+        }
+
+        [Fact]
+        public void NovaAvaExport_ToString_LeavesOutTheCredentials()
+        {
+            var text = new NovaAvaExportDto { ProjectId = "p1", Tenant = "tenant-7", Key = "secret-key", NovaAvaProjectId = 42 }.ToString();
+
+            Assert.Contains("p1", text);
+            Assert.Contains("42", text);
+            Assert.DoesNotContain("tenant-7", text);
+            Assert.DoesNotContain("secret-key", text);
         }
 
         [Fact]

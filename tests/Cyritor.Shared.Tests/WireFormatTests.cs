@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Formatting;
@@ -8,7 +9,9 @@ using Cyritor.Shared;
 using Cyritor.Shared.Ifc;
 using Cyritor.Shared.Issues;
 using Cyritor.Shared.MsgPack;
+using Cyritor.Shared.PersistDto;
 using Cyritor.Shared.Services;
+using Cyritor.Shared.SmartView;
 using MessagePack;
 using Xunit;
 
@@ -69,6 +72,20 @@ namespace Cyritor.Shared.Tests
             Assert.Equal(("Height", "3.5", "m"), (text.Name, text.Value, text.Unit));
             Assert.Equal("Walls", relation.Name);
             Assert.Equal(new[] { "g1", "g2" }, relation.GlobalIds);
+        }
+
+        [Fact]
+        public void KeyedDtos_RoundTrip()
+        {
+            var company = RoundTrip(new CompanyDto { Id = "c1", Name = "Bau AG", UserPreviews = new[] { new CollaboratorDto { Id = "u1" } }, UserLimit = 5 });
+            var create = RoundTrip(new CreateSmartViewDto { Name = "EG", ModelFileIds = new[] { "m1" }, ProjectId = "p1", IsPrivate = true });
+            var update = RoundTrip(new UpdateSmartViewDto { Id = "s1", Name = "OG" });
+            var entry = RoundTrip(new PersistPropertyListEntryDto { Id = "e1", Values = new Classes.PropertyUpdate<List<string>> { Value = new List<string> { "x" } } });
+
+            Assert.Equal(("c1", "Bau AG", "u1", 5), (company.Id, company.Name, company.UserPreviews.Single().Id, company.UserLimit));
+            Assert.Equal(("EG", "m1", "p1", true), (create.Name, create.ModelFileIds.Single(), create.ProjectId, create.IsPrivate));
+            Assert.Equal(("s1", "OG"), (update.Id, update.Name));
+            Assert.Equal(("e1", "x"), (entry.Id, entry.Values.Value.Single()));
         }
 
         [Theory]

@@ -64,10 +64,9 @@ namespace Cyritor.Shared.NovaAva
         /// <returns>A string that represents the current object.</returns>
         public override string ToString()
         {
-            // Serializes all public properties as declared, using Newtonsoft.Json default
-            // settings, so the output holds every field including the credentials set on this
-            // object. The MessagePack key attributes do not affect this JSON form.
-            return JsonConvert.SerializeObject(this);
+            // Serializes the public properties with Newtonsoft.Json default settings, leaving out
+            // the credentials (Tenant and Key) so the string form can be logged.
+            return JsonConvert.SerializeObject(new { ProjectId, BuildingName, BuildingDescription, NovaAvaProjectId, DisciplineMetaDataId, BuildingMetaDataId, FloorMetaDataId });
         }
     }
 }

@@ -8,6 +8,7 @@ namespace Cyritor.Shared.PersistDto
     /// <summary>
     /// For persisting or creating a PropertyListEntry.
     /// </summary>
+    [MessagePackObject]
     public class PersistPropertyListEntryDto : IPutDto
     {
         /// <summary>

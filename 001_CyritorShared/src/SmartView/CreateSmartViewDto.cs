@@ -5,6 +5,7 @@ using Cyritor.Shared.Interfaces.Dto;
 
 namespace Cyritor.Shared.SmartView
 {
+    [MessagePackObject]
     public class CreateSmartViewDto : IPostDto
     {
         /// <summary>

@@ -3,6 +3,7 @@ using Cyritor.Shared.Interfaces.Dto;
 
 namespace Cyritor.Shared.SmartView
 {
+    [MessagePackObject]
     public class UpdateSmartViewDto : IPutDto
     {
         [Key(0)]

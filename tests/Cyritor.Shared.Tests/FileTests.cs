@@ -25,6 +25,28 @@ namespace Cyritor.Shared.Tests
             public IReadOnlyList<FilterDto> GetDtos() => this;
         }
 
+        /// <summary>
+        /// Notes the path and Accept header of each request.
+        /// </summary>
+        private class AcceptRecorder : DelegatingHandler
+        {
+            public AcceptRecorder() : base(new HttpClientHandler())
+            {
+            }
+
+            public List<(string path, string accept)> Requests { get; } = new List<(string path, string accept)>();
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                lock (Requests)
+                {
+                    Requests.Add((request.RequestUri.AbsolutePath, request.Headers.Accept.ToString()));
+                }
+
+                return base.SendAsync(request, cancellationToken);
+            }
+        }
+
         private static MultipartFormDataContent Files(params (string name, string text)[] files)
         {
             var content = new MultipartFormDataContent();
@@ -113,7 +135,8 @@ namespace Cyritor.Shared.Tests
         public async Task Exports_ListWhatTheFiltersKeep()
         {
             await using var standIn = await StartAsync();
-            var api = (await standIn.SignedInAsync(openProject: true)).Api;
+            var recorder = new AcceptRecorder();
+            var api = (await standIn.SignedInAsync(openProject: true, httpClient: new HttpClient(recorder))).Api;
             var crack = NewIssue("Riss");
             crack.Status = Set("offen");
             crack.Tags = Set<IReadOnlyList<string>>(new[] { "t1" });
@@ -134,6 +157,11 @@ namespace Cyritor.Shared.Tests
             var activities = await ReadAsync(await api.GetActivitiesExportStreamAsync(ProjectId));
             Assert.Contains($"{AnnaMail} Added issue {issues[0].Id}", activities);
             Assert.Contains($"{AnnaMail} Added documentVersion", activities);
+            lock (recorder.Requests)
+            {
+                Assert.Contains(recorder.Requests, r => r == ("/api/issue", MsgPack.MsgPack.UsedMediaType));
+                Assert.All(recorder.Requests.Where(r => r.path.Contains("export")), r => Assert.Empty(r.accept));
+            }
         }
     }
 }

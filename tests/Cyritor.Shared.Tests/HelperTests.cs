@@ -79,6 +79,36 @@ namespace Cyritor.Shared.Tests
         }
 
         [Fact]
+        public async Task CancellableTask_RapidRestarts_RunOneAfterAnother()
+        {
+            var started = new TaskCompletionSource<bool>();
+            var gate = new TaskCompletionSource<bool>();
+            var firstEnded = false;
+            var task = CancellableTask.Run(async _ =>
+            {
+                started.SetResult(true);
+                await gate.Task;
+                firstEnded = true;
+            });
+            await started.Task;
+
+            task.Restart(_ => { }, new CancellationToken(true));
+            task.Restart(_ => Task.CompletedTask, new CancellationToken(true));
+            var lastSawFirstEnded = (bool?)null;
+            var last = task.RestartAsync(_ =>
+            {
+                lastSawFirstEnded = firstEnded;
+                return Task.CompletedTask;
+            });
+            await Task.Delay(200);
+            gate.SetResult(true);
+            await last;
+
+            Assert.True(lastSawFirstEnded);
+            Assert.Equal((3, 1), (task.CanceledCount, task.CompletedCount));
+        }
+
+        [Fact]
         public async Task TaskHelper_LogsExceptions_AndReportsProgressUpToOne()
         {
             var sink = new ListSink();

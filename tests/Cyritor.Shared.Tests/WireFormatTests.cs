@@ -1,4 +1,6 @@
 using System;
+using System.Buffers;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
@@ -25,6 +27,45 @@ namespace Cyritor.Shared.Tests
             return MessagePackSerializer.Deserialize<T>(MessagePackSerializer.Serialize(value, options), options);
         }
 
+        /// <summary>
+        /// The bytes that MeshDtoFormatter writes on a big-endian host.
+        /// </summary>
+        private static byte[] SerializeOnBigEndianHost(MeshDto mesh)
+        {
+            var buffer = new ArrayBufferWriter<byte>();
+            var writer = new MessagePackWriter(buffer);
+            writer.WriteExtensionFormatHeader(new ExtensionHeader(40, 0));
+            writer.Write(false);
+            foreach (var block in new[] { mesh.Vertices, mesh.Normals })
+            {
+                writer.Write(block.Length * 12);
+                foreach (var value in block.SelectMany(v => new[] { v.X, v.Y, v.Z }))
+                {
+                    var bytes = new byte[4];
+                    BinaryPrimitives.WriteSingleBigEndian(bytes, value);
+                    writer.WriteRaw(bytes);
+                }
+            }
+
+            writer.Write(mesh.Triangles.Length);
+            foreach (var indices in mesh.Triangles.Append(mesh.Wireframe))
+            {
+                writer.WriteArrayHeader(indices.Length);
+                foreach (var index in indices)
+                {
+                    if (mesh.Vertices.Length > ushort.MaxValue)
+                        writer.Write(index);
+                    else if (mesh.Vertices.Length > byte.MaxValue)
+                        writer.WriteRaw(new[] { (byte)(index >> 8), (byte)index });
+                    else
+                        writer.WriteRaw(new[] { (byte)index });
+                }
+            }
+
+            writer.Flush();
+            return buffer.WrittenSpan.ToArray();
+        }
+
         [Theory]
         [InlineData(3)]
         [InlineData(300)]
@@ -40,12 +81,13 @@ namespace Cyritor.Shared.Tests
                 Wireframe = new[] { 0, vertexCount - 1 },
             };
 
-            var result = RoundTrip(mesh);
-
-            Assert.Equal(mesh.Vertices, result.Vertices);
-            Assert.Equal(mesh.Normals, result.Normals);
-            Assert.Equal(mesh.Triangles, result.Triangles);
-            Assert.Equal(mesh.Wireframe, result.Wireframe);
+            foreach (var result in new[] { RoundTrip(mesh), MessagePackSerializer.Deserialize<MeshDto>(SerializeOnBigEndianHost(mesh), MsgPack.MsgPack.UncompressedOptions) })
+            {
+                Assert.Equal(mesh.Vertices, result.Vertices);
+                Assert.Equal(mesh.Normals, result.Normals);
+                Assert.Equal(mesh.Triangles, result.Triangles);
+                Assert.Equal(mesh.Wireframe, result.Wireframe);
+            }
         }
 
         [Fact]

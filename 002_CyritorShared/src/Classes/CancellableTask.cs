@@ -164,20 +164,21 @@ namespace Cyritor.Shared.Classes
             {
                 SetupTokens(out tokenSource, out linkedSource, out previousTask, token);
 
-                // If the outer token is already cancelled, Task.Run never starts this body, so the
-                // task ends cancelled and CanceledCount is not incremented.
+                // The outer token is not handed to Task.Run, so the body always runs: an already
+                // cancelled token is seen there, after the previous run, and the sources disposed.
                 m_task = Task.Run(async () =>
                 {
                     try
                     {
                         //link the cancellationtokensource token with the provided inner token
                         var usedToken = linkedSource?.Token ?? tokenSource.Token;
-                        //...assert it is not already canceled!
-                        usedToken.ThrowIfCancellationRequested();
 
                         //ensure previous task has been completed if there was one
                         if (previousTask != null)
                             await EnsureCompletedAsync(previousTask);
+
+                        //...assert it is not already canceled!
+                        usedToken.ThrowIfCancellationRequested();
 
                         //call the delegate
                         action.Invoke(usedToken);
@@ -205,7 +206,7 @@ namespace Cyritor.Shared.Classes
                         //includes dispose of CancellationTokenSource objects
                         Dispose(tokenSource, linkedSource);
                     }
-                }, token);
+                });
 
                 return m_task;
             }
@@ -227,12 +228,13 @@ namespace Cyritor.Shared.Classes
                     {
                         //link the cancellationtokensource token with the provided inner token
                         var usedToken = linkedSource?.Token ?? tokenSource.Token;
-                        //...assert it is not already canceled!
-                        usedToken.ThrowIfCancellationRequested();
 
                         //ensure previous task has been completed if there was one
                         if (previousTask != null)
                             await EnsureCompletedAsync(previousTask);
+
+                        //...assert it is not already canceled!
+                        usedToken.ThrowIfCancellationRequested();
 
                         //call the delegate
                         await asyncAction.Invoke(usedToken);
@@ -257,7 +259,7 @@ namespace Cyritor.Shared.Classes
                         //includes dispose of CancellationTokenSource objects
                         Dispose(tokenSource, linkedSource);
                     }
-                }, token);
+                });
 
                 return m_task;
             }

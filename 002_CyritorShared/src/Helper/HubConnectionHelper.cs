@@ -54,6 +54,7 @@ namespace Cyritor.Shared.Helper
                     Log.Error($"error while connecting sync hub {e}");
                     // Cycles the transport count: 3 to 2, 2 to 1, then 1 back to 3.
                     availableTransports = availableTransports == 1 ? 3 : availableTransports - 1;
+                    await connection.DisposeAsync();
                     switch (availableTransports)
                     {
                         case 1:
@@ -80,6 +81,7 @@ namespace Cyritor.Shared.Helper
                     Log.Error($"error while connecting sync hub {e}");
                     // Same fallback cycle as the IOException branch.
                     availableTransports = availableTransports == 1 ? 3 : availableTransports - 1;
+                    await connection.DisposeAsync();
                     switch (availableTransports)
                     {
                         case 1:

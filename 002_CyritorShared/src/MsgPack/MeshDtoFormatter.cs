@@ -187,8 +187,9 @@ namespace Cyritor.Shared.MsgPack
         }
 
         /// <summary>
-        /// Fills the result through its byte view. The narrow widths set only the leading bytes of
-        /// each 4-byte int, and the rest stay zero from allocation.
+        /// Fills the result through its byte view. The narrow widths set only the low-order bytes
+        /// of each 4-byte int as the writer's byte order places them, and the rest stay zero from
+        /// allocation.
         /// </summary>
         private static int[] ReadIntArray(ref MessagePackReader reader, int verticesLength, bool isLittleEndian)
         {
@@ -200,11 +201,11 @@ namespace Cyritor.Shared.MsgPack
             // int array size is dependent on verticesLength
             if (verticesLength <= byte.MaxValue)
             {
-                // One byte goes into the first byte of each int slot, which is why the loop steps
-                // by 4.
+                // One byte goes into the low-order byte of each int slot, which is why the loop
+                // steps by 4.
                 for (int i = 0; i < resultAsBytes.Length; i+=4)
                 {
-                    resultAsBytes[i] = reader.ReadRaw(1).First.Span[0];
+                    resultAsBytes[i + (isLittleEndian ? 0 : 3)] = reader.ReadRaw(1).First.Span[0];
                 }
             }
             else if (verticesLength <= ushort.MaxValue)
@@ -212,9 +213,9 @@ namespace Cyritor.Shared.MsgPack
                 for (int i = 0; i < resultAsBytes.Length; i+=4)
                 {
                     // The two bytes are copied in the order they were written.
-                    resultAsBytes[i] = reader.ReadRaw(1).First.Span[0];
-                    resultAsBytes[i+1] = reader.ReadRaw(1).First.Span[0];
-                    // skip last two bytes for each int
+                    resultAsBytes[i + (isLittleEndian ? 0 : 2)] = reader.ReadRaw(1).First.Span[0];
+                    resultAsBytes[i + (isLittleEndian ? 1 : 3)] = reader.ReadRaw(1).First.Span[0];
+                    // skip the two high-order bytes for each int
                 }
             }
             else
@@ -225,8 +226,8 @@ namespace Cyritor.Shared.MsgPack
                 }
             }
 
-            // convert endian if needed
-            if (isLittleEndian != BitConverter.IsLittleEndian)
+            // convert endian if needed; MessagePack ints are already in host order
+            if (isLittleEndian != BitConverter.IsLittleEndian && verticesLength <= ushort.MaxValue)
             {
                 ConvertEndian(ref resultAsBytes);
             }
@@ -235,16 +236,18 @@ namespace Cyritor.Shared.MsgPack
         }
 
         /// <summary>
-        /// Reverses the whole span end to end. For example, [1,2,3,4] becomes [4,3,2,1]. With an
-        /// odd length the middle byte stays in place.
+        /// Reverses the bytes of each 4-byte float or int. For example, [1,2,3,4,5,6,7,8] becomes
+        /// [4,3,2,1,8,7,6,5].
         /// </summary>
         private static void ConvertEndian(ref Span<byte> resultAsBytes)
         {
-            // reverse the byte order
-            int lastIndex = resultAsBytes.Length - 1;
-            for (int i = 0, l = lastIndex; i < l; i++, l--)
+            // reverse the byte order of each element
+            for (int start = 0; start < resultAsBytes.Length; start += 4)
             {
-                (resultAsBytes[i], resultAsBytes[l]) = (resultAsBytes[l], resultAsBytes[i]);
+                for (int i = start, l = start + 3; i < l; i++, l--)
+                {
+                    (resultAsBytes[i], resultAsBytes[l]) = (resultAsBytes[l], resultAsBytes[i]);
+                }
             }
         }
     }

@@ -85,7 +85,7 @@ namespace Cyritor.Shared.Services
 
         private bool m_watchCurrentUser;
 
-        private HashSet<string> m_watchedProjectIds = new HashSet<string>();
+        private LockedHashSet<string> m_watchedProjectIds = new LockedHashSet<string>();
 
         private CancellationTokenSource m_syncConnectingTokenSource;
 
@@ -802,7 +802,7 @@ namespace Cyritor.Shared.Services
 
         public Task<CollaboratorDto> GetCollaboratorByEmailAsync(string mail, CancellationToken token = default)
         {
-            var encodedMail = mail;
+            var encodedMail = Uri.EscapeDataString(mail);
 
             return GetEndpointAsync<CollaboratorDto>($"user/{encodedMail}/", token);
         }
@@ -1266,11 +1266,11 @@ namespace Cyritor.Shared.Services
                     request.Content = new StringContent(json, Encoding.UTF8, MIME_JSON);
                 }
 
-                // Only when no Accept type is passed does the request ask for the MessagePack
-                // media type; a passed mimeAccept value is not added as a header.
-                if (mimeAccept == null)
+                // A passed Accept type is sent, MessagePack as the used media type; without one the
+                // server answers in its default format.
+                if (mimeAccept != null)
                 {
-                    request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue(MsgPack.MsgPack.UsedMediaType));
+                    request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue(mimeAccept == MIME_MSGPACK ? MsgPack.MsgPack.UsedMediaType : mimeAccept));
                 }
 
                 // Content-Language is only added when there is a body, because it is a content

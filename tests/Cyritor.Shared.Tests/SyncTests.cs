@@ -137,7 +137,7 @@ namespace Cyritor.Shared.Tests
 
             await Assert.ThrowsAsync<HttpRequestException>(() => api.GetCurrentUserAsync());
             await Assert.ThrowsAsync<HttpRequestException>(() => api.GetCurrentCollaboratorAsync());
-            for (var wait = 0; api.Connected && wait < 100; wait++)
+            for (var wait = 0; (api.Connected || api.LostCount == 0) && wait < 100; wait++)
             {
                 await Task.Delay(50);
             }

@@ -73,6 +73,7 @@ namespace Cyritor.Shared.Ifc
 	/// DisplayNames and GlobalIds are separate sequences; nothing here keeps their lengths or order
 	/// aligned.
 	/// </summary>
+	[MessagePackObject]
 	public class IfcRelationPropertyDto : IfcPropertyDto
 	{
 		/// <summary>
